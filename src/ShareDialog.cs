@@ -119,8 +119,14 @@ namespace Jalsato
 			}
 		}
 		
+		/// <summary>
+		/// Takes the screen and sets it as the share image. A game calls it once the frame is drawn,
+		/// for instance after WaitForEndOfFrame.
+		/// </summary>
 		public void CaptureScreen()
 		{
+			Texture2D screen = ScreenCapture.CaptureScreenshotAsTexture();
+			SetImage(screen);
 		}
 
 
