@@ -204,6 +204,7 @@ namespace Jalsato
                     // failure against that id.
                     string callbackID = gameObject.AddCallback(onSuccess, onFailure, null);
                     instance.Call ("signRequest", gameObject.name, callbackID, action, method, builder);
+                    builder.Dispose();
                 }
             }
         }
