@@ -44,8 +44,7 @@ namespace Jalsato
             using (AndroidJavaClass plugin = new AndroidJavaClass("net.jalsato.asdk.unity.JalsatoPlatformPlugin")) {
                 using (AndroidJavaObject instance = plugin.CallStatic<AndroidJavaObject>("getInstance")) {
                     String userJson = instance.Call<String>("getLocalUser");
-                    User user = User.Deserialize (userJson);                
-                    return user;
+                    return User.Deserialize (userJson);
                 }
             }
         }
