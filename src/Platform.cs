@@ -191,19 +191,19 @@ namespace Jalsato
                     // The parameters are copied into a java.util.HashMap so the Java side can read
                     // them. A null param sends an empty map. Every key must be a string, or the
                     // foreach cast throws.
-                    AndroidJavaObject builder = new AndroidJavaObject("java.util.HashMap");
+                    AndroidJavaObject paramMap = new AndroidJavaObject("java.util.HashMap");
                     if (param != null) {
                         foreach (string key in param.Keys) {
-                            builder.Call("put", key, param[key]);
+                            paramMap.Call("put", key, param[key]);
                         }
                     }
 
-                    JalsatoReceiver gameObject = JalsatoReceiver.Receiver;
+                    JalsatoReceiver receiver = JalsatoReceiver.Receiver;
                     // Both callbacks are stored under one id; the Java side reports success or
                     // failure against that id.
-                    string callbackID = gameObject.AddCallback(onSuccess, onFailure, null);
-                    instance.Call ("signRequest", gameObject.name, callbackID, action, method, builder);
-                    builder.Dispose();
+                    string callbackID = receiver.AddCallback(onSuccess, onFailure, null);
+                    instance.Call ("signRequest", receiver.name, callbackID, action, method, paramMap);
+                    paramMap.Dispose();
                 }
             }
         }
