@@ -91,7 +91,6 @@ namespace Jalsato
 							onClosed(response);
 						}
 					});
-					string parameterJson = string.Empty;
 					// Show works without SetParams; the three defaults are then missing and only
 					// the proportions are sent.
 					if (_parameters == null) {
@@ -102,7 +101,7 @@ namespace Jalsato
 					_parameters[KeyPropotionX] = _propotionX;
 					_parameters[KeyPropotionY] = _propotionY;
 
-					parameterJson = MiniJSON.JsonEncode(_parameters);
+					string parameterJson = MiniJSON.JsonEncode(_parameters);
 
 					Debug.Log("json = " + parameterJson);
 					obj.Call("show", receiver.name, callbackId, parameterJson);
